@@ -171,7 +171,7 @@ public class RankingManager : MonoBehaviour {
 		string [] result = DataBaseAccesser.http2dataSync (
 			"SELECT * FROM MIKASA3D WHERE date > '"+currentTime.ToString ("yyyy/MM/dd")+"' ORDER BY score desc LIMIT 50"
 		);
-		print ("qwerty" + result[0]);
+		print ("qwerty" + string.Join ("<BR>", result));
 		setAllCells (true);
 		back_error.SetActive (false);
 		foreach(string cellData in result){

@@ -183,12 +183,14 @@ public class mainChara : MonoBehaviour {
 				k.anim.SetTrigger ("Left");
 				catchedByObj = k.findObject (k.transform, "lefthand");
 			}
-			// For "Strong_m" only half the time is a hand chosen; otherwise catchedByObj keeps its
-			// earlier value.
+			// For "Strong_m" either hand is chosen at random.
 			if (other.gameObject.name.Equals ("Strong_m")) {
 				if (Random.value > 0.5f) {
 					k.anim.SetTrigger ("Left");
 					catchedByObj = k.findObject (k.transform, "lefthand");
+				} else {
+					k.anim.SetTrigger ("Right");
+					catchedByObj = k.findObject (k.transform, "righthand");
 				}
 			}
 			ps.emissionRate = 0;

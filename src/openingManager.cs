@@ -127,6 +127,15 @@ public class openingManager : MonoBehaviour {
 		tutorials.Add(GameObject.Find("next_button"));
 
 
+		if (isBack) {
+			GameObject.Destroy(GameObject.Find("opening_title"));
+			// When returning, the second group of titles starts right after the first: 1.2 +
+			// 0.03·4 = 1.32 seconds.
+			end = start + interval * 4;
+			menu_start = 2f;
+			menu_content_start = 2.4f;
+		}
+
 		foreach (GameObject g in titles) {
 			g.SetActive(false);
 		}
@@ -141,8 +150,9 @@ public class openingManager : MonoBehaviour {
 		}
 
 		highScoreObj = highScore.GetComponent<UILabel>();
-		// Clears the tile list so a new game scene starts without tiles from the last one.
+		// Clears the tile and giant lists so a new game scene starts without those of the last one.
 		back.backs = null;
+		kyojin.kyojins = null;
 	}
 	
 	// Update is called once per frame
@@ -150,15 +160,6 @@ public class openingManager : MonoBehaviour {
 		if (Time.time > startedTime && startedTime > 0.5) {
 			startedTime = 0;
 			bgm.Play ();
-		}
-
-		if (isBack) {
-			GameObject.Destroy(GameObject.Find("opening_title"));
-			// When returning, the second group of titles starts right after the first: 1.2 +
-			// 0.03·4 = 1.32 seconds.
-			end = start + interval * 4;
-			menu_start = 2f;
-			menu_content_start = 2.4f;
 		}
 
 		UpdateOpening();
@@ -206,7 +207,7 @@ public class openingManager : MonoBehaviour {
 			return;
 		}
 
-		// titles[0] is the object destroyed in Update when returning, so it is skipped then.
+		// titles[0] is the object destroyed in Start when returning, so it is skipped then.
 		if (bgm.time > 1f && !isBack) {
 			((GameObject)titles[0]).SetActive(true);
 		}
