@@ -129,8 +129,8 @@ static class Scenes {
 		Box(O("Strong_r", g, -5, -4), 0.8f, 2, 1);
 		Box(O("Strong_m", g, -4, -4), 0.8f, 2, 1);
 		Box(O("Strong_l", g, -3, -4), 0.8f, 2, 1);
-		O("righthand", g, -5, -3.5f);
-		O("lefthand", g, -3, -3.5f);
+		O("righthand", g, -5, -2);
+		O("lefthand", g, -3, -2);
 		return g;
 	}
 

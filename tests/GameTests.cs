@@ -4,10 +4,12 @@ using Xunit;
 using static Play;
 
 public class GameTests {
-	// A round begins from the title, as the program joins them.
+	public GameTests() { Start(); }
+
+	// A round begins from the title's menu, as the program joins them.
 	static void Round() {
 		Load("opening");
-		Run("send openingManager playButton", "wait 0.1");
+		Run("wait 6", "send openingManager playButton", "wait 0.1");
 	}
 
 	static mainChara Player() { return Find("player").GetComponent<mainChara>(); }
@@ -142,6 +144,16 @@ public class GameTests {
 		Run("send Score OnBackButtonClicked");
 		Assert.Equal("opening", Engine.scene);
 		Assert.Equal(5, PlayerPrefs.GetInt("HighScore"));
+	}
+
+	[Fact]
+	public void AfterTheBackButtonANewRoundLocksOnlyItsOwnGiants() {
+		Round();
+		Run("send Score OnBackButtonClicked");
+		Round();
+		Run(Giant, "drag 100 472", "wait 1.5");
+		Assert.Equal(1, GUIManager.score);
+		Assert.Contains(Player().lockedKyojin.gameObject, Engine.Walk());
 	}
 
 	[Fact]

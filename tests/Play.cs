@@ -11,7 +11,12 @@ using Xunit;
 static class Play {
 	static readonly string db = RankingServer.Setting("RANKING_DB", RankingServer.DefaultDb);
 
-	static Play() {
+	static bool started;
+
+	// Each test class calls this first.
+	public static void Start() {
+		if (started) return;
+		started = true;
 		RankingServer.Start("18088", DataBaseAccesser.PASS, new[] { "followed" }, db);
 		Game.Start();
 		DataBaseAccesser.SERVER = "http://127.0.0.1:18088/";

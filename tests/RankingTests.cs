@@ -7,6 +7,8 @@ using Xunit;
 using static Play;
 
 public class RankingTests {
+	public RankingTests() { Start(); }
+
 	const string Insert = "INSERT INTO MIKASA3D VALUES (@0, @1, @2, @3)";
 
 	static string Row(int i) {

@@ -4,6 +4,8 @@ using Xunit;
 using static Play;
 
 public class TitleTests {
+	public TitleTests() { Start(); }
+
 	static void Title(bool back) {
 		openingManager.isBack = back;
 		Load("opening");
