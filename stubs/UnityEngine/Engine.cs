@@ -196,7 +196,7 @@ namespace UnityEngine {
 			}
 		}
 
-		static bool Live(Behaviour b) { return b.enabled && b.gameObject.activeInHierarchy && b.gameObject.components.Contains(b); }
+		static bool Live(Behaviour b) { return b.enabled && b.gameObject.activeInHierarchy; }
 
 		// Calls a script's method by name; an exception is printed and the frame goes on.
 		internal static bool Call(object target, string method, object arg = null) {
