@@ -25,12 +25,12 @@ public static class Game {
 		Console.WriteLine("> " + line);
 		switch (w[0]) {
 		case "wait":
-			for (int i = (int)Math.Round(float.Parse(w[1], CultureInfo.InvariantCulture) * 30); i > 0; i--) Engine.Frame();
+			for (int i = (int)Math.Round(Number(w[1]) * 30); i > 0; i--) Engine.Frame();
 			return;
 		case "touch":
 		case "drag":
 		case "release":
-			if (w.Length > 2) Input.mousePosition = new Vector3(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture), 0);
+			if (w.Length > 2) Input.mousePosition = new Vector3(Number(w[1]), Number(w[2]), 0);
 			Input.down = w[0] == "touch";
 			Input.up = w[0] == "release";
 			break;
@@ -60,6 +60,8 @@ public static class Game {
 		// Each input takes effect in a frame of its own.
 		Engine.Frame();
 	}
+
+	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
 	static bool Under(Transform t, string name) {
 		for (t = t.parent; t != null; t = t.parent) if (t.gameObject.name == name) return true;

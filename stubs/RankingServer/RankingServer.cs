@@ -16,8 +16,9 @@ public static class RankingServer {
 	public const string DefaultDb = "Server=/run/mysqld/mysqld.sock;Protocol=Unix;User=ranking;Password=ranking;Database=melvolor_ranking";
 
 	static void Main() {
-		Start(Setting("RANKING_PORT", "8088"), Setting("RANKING_PASS", ""), Setting("RANKING_FOLLOWED", "").Split(','), Setting("RANKING_DB", DefaultDb));
-		Console.WriteLine("ranking server on 127.0.0.1:" + Setting("RANKING_PORT", "8088"));
+		string port = Setting("RANKING_PORT", "8088");
+		Start(port, Setting("RANKING_PASS", ""), Setting("RANKING_FOLLOWED", "").Split(','), Setting("RANKING_DB", DefaultDb));
+		Console.WriteLine("ranking server on 127.0.0.1:" + port);
 		Thread.Sleep(Timeout.Infinite);
 	}
 

@@ -94,8 +94,9 @@ namespace UnityEngine {
 
 	public class Collider : Behaviour {
 		public Vector3 size = new Vector3(1, 1, 1);
-		internal Vector3 min { get { return transform.position - Vector3.Scale(size, transform.lossyScale) / 2; } }
-		internal Vector3 max { get { return transform.position + Vector3.Scale(size, transform.lossyScale) / 2; } }
+		Vector3 half { get { return Vector3.Scale(size, transform.lossyScale) / 2; } }
+		internal Vector3 min { get { return transform.position - half; } }
+		internal Vector3 max { get { return transform.position + half; } }
 		internal bool Overlaps(Collider o) {
 			Vector3 a = min, b = max, c = o.min, d = o.max;
 			return a.x < d.x && c.x < b.x && a.y < d.y && c.y < b.y && a.z < d.z && c.z < b.z;

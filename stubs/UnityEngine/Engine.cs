@@ -90,9 +90,7 @@ namespace UnityEngine {
 		public static GameObject Find(string name) { return Engine.Walk().FirstOrDefault(g => g.name == name); }
 
 		public void SendMessage(string methodName, object value = null) {
-			bool received = false;
-			foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList()) received |= Engine.Call(b, methodName, value);
-			if (!received) Console.WriteLine("SendMessage " + methodName + " has no receiver!");
+			if (!Engine.Send(this, methodName, value)) Console.WriteLine("SendMessage " + methodName + " has no receiver!");
 		}
 	}
 
@@ -199,7 +197,7 @@ namespace UnityEngine {
 		static bool Live(Behaviour b) { return b.enabled && b.gameObject.activeInHierarchy; }
 
 		// Calls a script's method by name; an exception is printed and the frame goes on.
-		internal static bool Call(object target, string method, object arg = null) {
+		static bool Call(object target, string method, object arg = null) {
 			MethodInfo m = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			if (m == null) return false;
 			try {
@@ -208,6 +206,13 @@ namespace UnityEngine {
 				Console.WriteLine(e.InnerException.GetType().Name + ": " + e.InnerException.Message);
 			}
 			return true;
+		}
+
+		// Calls the method on each script of the object; false when none has it.
+		internal static bool Send(GameObject g, string method, object arg) {
+			bool received = false;
+			foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToList()) received |= Call(b, method, arg);
+			return received;
 		}
 
 		// OnTriggerEnter goes to both objects of each pair of colliders that began to overlap.
@@ -220,8 +225,8 @@ namespace UnityEngine {
 					if (!a.Overlaps(b)) continue;
 					now.Add((a, b));
 					if (touching.Contains((a, b)) || touching.Contains((b, a))) continue;
-					foreach (MonoBehaviour s in a.gameObject.components.OfType<MonoBehaviour>().ToList()) Call(s, "OnTriggerEnter", b);
-					foreach (MonoBehaviour s in b.gameObject.components.OfType<MonoBehaviour>().ToList()) Call(s, "OnTriggerEnter", a);
+					Send(a.gameObject, "OnTriggerEnter", b);
+					Send(b.gameObject, "OnTriggerEnter", a);
 				}
 			}
 			touching = now;
