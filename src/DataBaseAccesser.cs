@@ -33,7 +33,7 @@ public class DataBaseAccesser : MonoBehaviour {
 	}
 
 	public static string[] http2dataSync(string sql){
-		string param = "p="+PASS+"&s="+Uri.EscapeUriString(sql);
+		string param = "p="+PASS+"&s="+Uri.EscapeDataString(sql);
 		string result=request(FILE,param);
 		if(result.StartsWith("<ERROR>"))return null;
 		if (result.Equals (string.Empty)) {

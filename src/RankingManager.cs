@@ -149,7 +149,7 @@ public class RankingManager : MonoBehaviour {
 			"INSERT INTO `melvolor_ranking`.`MIKASA3D` (`name`, `score`, `id`, `date`) VALUES "+
 			"('" + escapeSql (name) + "', '" + score + "', '" + escapeSql (id) + "', '" + DateTime.Now.ToString ("yyyy/MM/dd HH:mm:ss") + "')"
 		);
-		DialogManager.Instance.ShowSubmitDialog ("登録が完了しました。", null);
+		DialogManager.Instance.ShowSubmitDialog (result != null ? "登録が完了しました。" : "登録に失敗しました。", null);
 
 		rankWeekButton ();
 	}
@@ -171,6 +171,7 @@ public class RankingManager : MonoBehaviour {
 		string [] result = DataBaseAccesser.http2dataSync (
 			"SELECT * FROM MIKASA3D WHERE date > '"+currentTime.ToString ("yyyy/MM/dd")+"' ORDER BY score desc LIMIT 50"
 		);
+		if (result == null) return;
 		print ("qwerty" + string.Join ("<BR>", result));
 		setAllCells (true);
 		back_error.SetActive (false);
@@ -200,6 +201,7 @@ public class RankingManager : MonoBehaviour {
 		string [] result = DataBaseAccesser.http2dataSync (
 			"SELECT * FROM MIKASA3D ORDER BY score desc LIMIT 50"
 		);
+		if (result == null) return;
 		setAllCells (true);
 		back_error.SetActive (false);
 		foreach(string cellData in result){

@@ -170,8 +170,8 @@ public class mainChara : MonoBehaviour {
 			anim.SetTrigger ("Attack_1");
 		}
 
-		// Only colliders whose names start with "Strong_" grab the hero; a dead giant is ignored.
-		if (other.gameObject.name.StartsWith ("Strong_")) {
+		// Only colliders whose names start with "Strong_" grab the hero, once; a dead giant is ignored.
+		if (other.gameObject.name.StartsWith ("Strong_") && !isCatched) {
 			kyojin k = kyojin.getKyojinFromNeck (other.gameObject).GetComponent<kyojin> ();
 			if (k.isDead)
 				return;

@@ -127,6 +127,17 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void CaughtTheHeroIsNotGrabbedAgainByAnotherZone() {
+		Round();
+		Find("righthand").transform.localPosition = new Vector3(-4, -4, 0);
+		Find("kyojin").transform.position = new Vector3(5, 5, 0);
+		string log = Output(() => Run("wait 1"));
+		Assert.True(Player().isCatched);
+		Assert.DoesNotContain("Exception", log);
+		Assert.Equal(Find("righthand").transform.position, Player().transform.position);
+	}
+
+	[Fact]
 	public void CaughtByTheMiddleZoneTheRoundAlwaysEnds() {
 		for (int i = 0; i < 8; i++) {
 			Round();

@@ -54,6 +54,21 @@ public class RankingTests {
 	}
 
 	[Fact]
+	public void ServerErrorKeepsTheCellsHiddenBehindTheErrorBackground() {
+		string pass = DataBaseAccesser.PASS;
+		DataBaseAccesser.PASS = "wrong";
+		try {
+			Ranking(true);
+			Assert.Null(Find("InputField"));
+			Assert.True(Find("back2") != null && Find("Cell01") == null);
+			Run("send RankingManager rankAllButton");
+			Assert.True(Find("back2") != null && Find("Cell01") == null);
+		} finally {
+			DataBaseAccesser.PASS = pass;
+		}
+	}
+
+	[Fact]
 	public void AfterAGameTheScoreHighScoreAndNameAreShown() {
 		Sql("DELETE FROM MIKASA3D");
 		RankingManager.currentScore = 12;
