@@ -117,7 +117,7 @@ public class openingManager : MonoBehaviour {
 
 		topstrings = new ArrayList();
 		topstrings.Add(GameObject.Find("HighScore"));
-		topstrings.Add(GameObject.Find("bestever"));;
+		topstrings.Add(GameObject.Find("bestever"));
 
 		tutorials = new ArrayList();
 		tutorials.Add(GameObject.Find("lec_1"));
