@@ -58,7 +58,7 @@ public class mainChara : MonoBehaviour {
 		if (isCatched) {
 			// Field of view starts at 60 when caught and shrinks toward 25 as time passes, e.g. 25
 			// + 35/3 ≈ 36.7 one second later.
-			Camera.main.gameObject.GetComponent<Camera>().fieldOfView = 25 + 35 / ((Time.time - endedTime) * 2 + 1);
+			Camera.main.fieldOfView = 25 + 35 / ((Time.time - endedTime) * 2 + 1);
 			// The endedTime > 1 check stops the blackout and scene load once endedTime is reset to
 			// 0.
 			if (Time.time - endedTime > 3.1f && endedTime > 1) {
@@ -200,7 +200,7 @@ public class mainChara : MonoBehaviour {
 			transform.rotation = Quaternion.Euler(352, 5, 100);
 			transform.position = catchedByObj.transform.position;
 			anim.SetTrigger("Catch");
-			Camera.main.gameObject.GetComponent<GrayscaleEffect>().enabled = true;
+			Camera.main.GetComponent<GrayscaleEffect>().enabled = true;
 			BGMmanger.jet.Stop();
 			BGMmanger.stopBGM();
 			BGMmanger.playCatched();
